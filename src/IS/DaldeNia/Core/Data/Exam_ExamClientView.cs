@@ -1,0 +1,11 @@
+namespace IS.DaldeNia.Core.Data
+{
+    /// <summary>
+    /// A row of vwExam_ExamClientSet.
+    /// </summary>
+    public class Exam_ExamClientView
+    {
+        public long Id { get; set; }
+        public string EducationalInstitutionName { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace IS.DaldeNia.Platform.Core.Data.Consts
+{
+    public static class LogReportConsts
+    {
+        public const string RegisterExam = "RegisterExam";
+    }
+}

@@ -1,0 +1,7 @@
+namespace IS.DaldeNia.Platform.Core.Data.Infrastructure.ParamQuery
+{
+    public class BaseQueryParam
+    {
+        public long? inspectorate_Id { get; set; }
+    }
+}
