@@ -96,9 +96,10 @@ namespace IS.DaldeNia.DAL.Exam
                 else
                     filter += " OR ExamClient_Id = " + item.Id;
             }
-            // An empty list adds no exam body filter, so protocols of every body are returned.
-            if (!string.IsNullOrEmpty(filter))
-                sqlstring += " AND (ExamClient_Id = " + filter + ")";
+            // An empty list names no exam body, so no protocol is returned, as in the other Get(List) methods.
+            if (string.IsNullOrEmpty(filter))
+                return new List<ExamView>();
+            sqlstring += " AND (ExamClient_Id = " + filter + ")";
 
             // Date >= value AND Date <= value
             if (beginDate != null)
