@@ -60,12 +60,12 @@ namespace IS.DaldeNia.DAL.Exam
 
         public bool CheckNoExamineeExam(long id)
         {
-            // True when no active sitting belongs to this examinee; any active sitting without an
-            // examinee whose institution examinee id equals its Institution_Id also makes it
-            // false, for every id.
+            // True when no active sitting belongs to this examinee, either by its id or, for a
+            // sitting without an examinee, by the institution key the examinee was registered under.
+            var examinee = DbSet.Find(id) ?? new Examinee();
             return !_unitOfWork
                 .DbSet<ExamineeExam>()
-                .Any(x => (x.Examinee_Id == id && x.IsActive) || (x.Examinee_Id == null && x.InstitutionExaminee_Id == x.Institution_Id && x.IsActive));
+                .Any(x => (x.Examinee_Id == id && x.IsActive) || (x.Examinee_Id == null && x.InstitutionExaminee_Id == examinee.Institution_Id && x.Institution_Guid == examinee.Institution_Guid && x.IsActive));
         }
 
         public Examinee GetByInstitutionId(long id, Guid institutionGuid)
