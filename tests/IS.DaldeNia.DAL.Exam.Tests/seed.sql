@@ -32,7 +32,7 @@ INSERT INTO ExamineeExamSet (Id, Exam_Id, Examinee_Id, TypeExam_Id, InstitutionE
     (3, 1, 2, 2, NULL, NULL, NULL, 'pw2', 1, 0, NULL, 0, NULL, NULL),
     (4, 3, 3, 1, NULL, NULL, NULL, 'pw3', 1, 1, NULL, 1, NULL, NULL),
     (5, 6, NULL, 1, 501, 701, '11111111-1111-1111-1111-111111111111', 'pw4', 1, NULL, NULL, 0, 'PGU-5', NULL),
-    (6, 2, 2, 1, NULL, NULL, NULL, 'pw2', 0, 1, NULL, 1, NULL, NULL),
+    (6, 2, 2, 1, NULL, NULL, NULL, 'pw2b', 0, 1, NULL, 1, NULL, NULL),
     (7, 5, 1, 1, NULL, NULL, NULL, 'pw1old', 1, 0, NULL, 0, NULL, NULL);
 INSERT INTO ExamineeEducationDocumentSet VALUES (1, 1, NULL, NULL, 1, 1), (2, 1, NULL, NULL, 2, 0),
     (3, NULL, 701, '11111111-1111-1111-1111-111111111111', 1, NULL), (4, 2, NULL, NULL, 2, 1);
