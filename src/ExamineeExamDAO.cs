@@ -211,14 +211,14 @@ namespace IS.DaldeNia.DAL.Exam
         }
 
         /// <summary>
-        /// Only clears IsActive and does not save; the change reaches the database on the next
-        /// SaveChanges.
+        /// Only clears IsActive, and saves.
         /// </summary>
         public override void DeleteAndCommit(long id)
         {
             var ee = DbSetView.FirstOrDefault(x => x.Id == id);
             if (ee != null)
                 ee.IsActive = false;
+            _unitOfWork.SaveChanges();
         }
     }
 }
