@@ -62,8 +62,8 @@ namespace IS.DaldeNia.DAL.Exam
         /// <param name="id">Идентификатор записи.</param>
         public override void DeleteAndCommit(long id)
         {
-            var examineeDAO = new ExamineeDAO(_unitOfWork);
-            examineeDAO.DeleteAndCommit(id);
+            var examineeExamDAO = new ExamineeExamDAO(_unitOfWork);
+            examineeExamDAO.DeleteAndCommit(id);
         }
 
         /// <summary>
