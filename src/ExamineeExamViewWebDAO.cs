@@ -29,10 +29,13 @@ namespace IS.DaldeNia.DAL.Exam
         public List<ExamineeExamViewWeb> GetLinqWithPaging(long? exam_Id, long? institutionExam_Id, Guid? institution_Guid, int page, int limit, string sort, string defaultSort, Dictionary<string, string> search,
                                                     out int count)
         {
-            var viewWebs = _unitOfWork.DbSet<TypeExam>().ToList();
-            
-            count = 0;
-            return null;
+            var viewWebs = _unitOfWork.ExecuteQuery<ExamineeExamViewWeb>("SELECT * FROM " + viewName + " WHERE ((InstitutionExam_Id = {0} AND Institution_Guid={2}) OR (Exam_Id={1})) AND IsActive=1",
+                                    institutionExam_Id, exam_Id, institution_Guid.HasValue ? institution_Guid.ToString() : null).ToList()
+                                    .WhereDynamic(search == null ? null : search.ToDictionary(x => x.Key, x => new SearchItem { Value = x.Value }), null)
+                                    .OrderDynamic(sort, defaultSort).ToList();
+            count = viewWebs.Count;
+
+            return viewWebs.Skip((page - 1) * limit).Take(limit).ToList();
         }
     }
 }
