@@ -1,6 +1,6 @@
 -- Test data: two inspectorates with protocols (a third without), four exam bodies (two current, one ended, one
 -- inactive), examinees with sittings passed, failed and set by hand, and one institution's protocol (key 501/701).
-INSERT INTO InspectorateSet VALUES (1, 5, 'Инспекция Север'), (2, 7, 'Инспекция Юг'), (3, 9, 'Инспекция Пустая');
+INSERT INTO InspectorateSet VALUES (1, 5, 'Инспекция Север'), (2, 3, 'Инспекция Юг'), (3, 9, 'Инспекция Пустая');
 INSERT INTO InspectorSet VALUES (1, 'insp1', 'Иванов', 1), (2, 'insp2', 'Петров', 2);
 INSERT INTO EducationalInstitutionTypeSet VALUES (1, 'Колледж'), (2, 'Школа');
 INSERT INTO EducationalInstitutionSet VALUES (1, 'Колледж №1', 1, 1), (2, 'Школа №2', 2, 2);
