@@ -24,6 +24,8 @@ WHERE ee.IsActive = 1) s";
         private const string ReportColumns = @"SELECT i.Code AS InspectorateCode, i.Name AS InspectorateName, COUNT(DISTINCT s.Exam_Id) AS ProtocolCount,
     COUNT(DISTINCT s.Examinee_Id) AS ExamineeCount, COUNT(CASE WHEN s.Passed = 1 THEN 1 END) AS PassedCount ";
 
+        private const string OfInspectorate = ReportColumns + "FROM " + Sittings + " JOIN InspectorateSet i ON i.Id = s.Inspectorate_Id WHERE ";
+
         private const string ByInspectorate = " GROUP BY i.Id, i.Code, i.Name";
 
         public static readonly Dictionary<string, string> Bodies = new Dictionary<string, string>
@@ -38,24 +40,24 @@ WHERE ee.IsActive = 1) s";
             },
             {
                 "fnExamReport1",
-                ReportColumns + "FROM " + Sittings + " JOIN InspectorateSet i ON i.Id = s.Inspectorate_Id" +
-                " WHERE s.ProtocolDate >= {0} AND s.ProtocolDate <= {1}" + ByInspectorate
+                OfInspectorate +
+                "s.ProtocolDate >= {0} AND s.ProtocolDate <= {1}" + ByInspectorate
             },
             {
                 "fnExamReport2",
-                ReportColumns + "FROM " + Sittings + " JOIN InspectorateSet i ON i.Id = s.Inspectorate_Id" +
-                " WHERE s.TypeExam_Id = {0} AND s.ProtocolDate >= {1} AND s.ProtocolDate <= {2}" + ByInspectorate
+                OfInspectorate +
+                "s.TypeExam_Id = {0} AND s.ProtocolDate >= {1} AND s.ProtocolDate <= {2}" + ByInspectorate
             },
             {
                 "fnExamReport2ByCategory",
-                ReportColumns + "FROM " + Sittings + " JOIN InspectorateSet i ON i.Id = s.Inspectorate_Id" +
-                " WHERE s.TypeExam_Id IN (SELECT Id FROM TypeExamSet WHERE Name = {0}) AND s.ProtocolDate >= {1} AND s.ProtocolDate <= {2}" + ByInspectorate
+                OfInspectorate +
+                "s.TypeExam_Id IN (SELECT Id FROM TypeExamSet WHERE Name = {0}) AND s.ProtocolDate >= {1} AND s.ProtocolDate <= {2}" + ByInspectorate
             },
             {
                 // Examinees with an education document of an institution of the type, by the protocol's year.
                 "fnExamReport3",
-                ReportColumns + "FROM " + Sittings + " JOIN InspectorateSet i ON i.Id = s.Inspectorate_Id" +
-                " WHERE s.Examinee_Id IN (SELECT d.Examinee_Id FROM ExamineeEducationDocumentSet d JOIN EducationalInstitutionSet ei" +
+                OfInspectorate +
+                "s.Examinee_Id IN (SELECT d.Examinee_Id FROM ExamineeEducationDocumentSet d JOIN EducationalInstitutionSet ei" +
                 " ON ei.Id = d.EducationalInstitution_Id WHERE ei.EducationalInstitutionType_Id = {0})" +
                 " AND CAST(strftime('%Y', s.ProtocolDate) AS INTEGER) = {1}" + ByInspectorate
             },
