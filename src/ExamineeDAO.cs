@@ -90,7 +90,7 @@ namespace IS.DaldeNia.DAL.Exam
 
         public long GetGroupGOSTEHNADZOR(long ExamClientId)
         {
-            return _unitOfWork.ExecuteQuery<long>("SELECT MAX(Id) FROM Exam_GroupSet WHERE Name = {0} and ExamClient_Id = {1}", "ГОСТЕХНАДЗОР", ExamClientId).FirstOrDefault();
+            return _unitOfWork.ExecuteQuery<long?>("SELECT MAX(Id) FROM Exam_GroupSet WHERE Name = {0} and ExamClient_Id = {1}", "ГОСТЕХНАДЗОР", ExamClientId).FirstOrDefault() ?? 0;
         }
 
         public Examinee GetByFIOAndBDInExamClient(string firstName, string name, string middleName, DateTime birthDate, long examClient_Id)

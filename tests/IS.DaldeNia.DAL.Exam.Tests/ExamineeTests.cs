@@ -19,6 +19,7 @@ namespace IS.DaldeNia.DAL.Exam.Tests
             Assert.Equal(350051000000002, dao.GetMaxNumber(1));
             Assert.Equal(0, dao.GetMaxNumber(3));
             Assert.Equal(1, dao.GetGroupGOSTEHNADZOR(1));
+            Assert.Equal(0, dao.GetGroupGOSTEHNADZOR(3));
         }
 
         [Fact]
