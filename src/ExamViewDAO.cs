@@ -26,7 +26,7 @@ namespace IS.DaldeNia.DAL.Exam
         public override void DeleteAndCommit(long id)
         {
             ExamDAO dao = new ExamDAO(_unitOfWork);
-            dao.DeleteAndCommit(id);
+            dao.DeleteAndCommit(dao.GetById(id));
         }
 
         public List<ExamView> Get(long? inspectorate_Id, long? inspector_Id, bool isMain, long zeroInspectorateId, DateTime? beginDate, DateTime? endDate)

@@ -51,8 +51,8 @@ namespace IS.DaldeNia.DAL.Exam.Tests
             dao.DeleteAndCommit(dao.GetById(6));
             Assert.Null(dao.GetById(6));
             Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM ExamineeExamSet WHERE Exam_Id = 6"));
-            new ExamViewDAO(UnitOfWork).DeleteAndCommit(5);
-            Assert.Equal(new long[] { 1 }, new ExamViewDAO(UnitOfWork).GetAll().Select(x => x.Id));
+            Assert.Throws<ApplicationException>(() => new ExamViewDAO(UnitOfWork).DeleteAndCommit(5));
+            Assert.Equal(new long[] { 1, 5 }, new ExamViewDAO(UnitOfWork).GetAll().Select(x => x.Id));
         }
 
         [Fact]
