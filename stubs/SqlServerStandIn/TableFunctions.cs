@@ -54,11 +54,14 @@ WHERE ee.IsActive = 1) s";
                 "s.TypeExam_Id IN (SELECT Id FROM TypeExamSet WHERE Name = {0}) AND s.ProtocolDate >= {1} AND s.ProtocolDate <= {2}" + ByInspectorate
             },
             {
-                // Examinees with an education document of an institution of the type, by the protocol's year.
+                // Examinees with an active education document of an institution of the type, by the protocol's year: their
+                // own documents or those their institution registered, as ExamineeEducationDocumentDAO.Get takes them.
                 "fnExamReport3",
                 OfInspectorate +
-                "s.Examinee_Id IN (SELECT d.Examinee_Id FROM ExamineeEducationDocumentSet d JOIN EducationalInstitutionSet ei" +
-                " ON ei.Id = d.EducationalInstitution_Id WHERE ei.EducationalInstitutionType_Id = {0})" +
+                "s.Examinee_Id IN (SELECT x.Id FROM ExamineeSet x JOIN ExamineeEducationDocumentSet d ON (d.Examinee_Id = x.Id" +
+                " OR (d.InstitutionExaminee_Id = x.Institution_Id AND d.Institution_Guid = x.Institution_Guid))" +
+                " JOIN EducationalInstitutionSet ei ON ei.Id = d.EducationalInstitution_Id" +
+                " WHERE IFNULL(d.IsActive, 1) = 1 AND ei.EducationalInstitutionType_Id = {0})" +
                 " AND CAST(strftime('%Y', s.ProtocolDate) AS INTEGER) = {1}" + ByInspectorate
             },
             {

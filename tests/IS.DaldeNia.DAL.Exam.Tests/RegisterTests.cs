@@ -41,8 +41,8 @@ namespace IS.DaldeNia.DAL.Exam.Tests
             Assert.Equal(new[] { "3:2/2/1", "5:1/2/2" }, dao.ExamsReport1(From, To).Select(Row));
             Assert.Equal(new[] { "3:2/2/1", "5:1/1/1" }, dao.ExamsReport2(1, From, To).Select(Row));
             Assert.Equal(new[] { "3:2/2/1", "5:1/1/1" }, dao.ExamsReport2ByCategoryName("AI", From, To).Select(Row));
-            Assert.Equal(new[] { "5:1/2/2" }, dao.ExamsReport3(2, 2025).Select(Row));
-            Assert.Equal(new[] { "5:1/1/0" }, dao.ExamsReport3(1, 2024).Select(Row));
+            Assert.Equal(new[] { "5:1/1/0" }, dao.ExamsReport3(2, 2025).Select(Row));
+            Assert.Equal(new[] { "3:1/1/0", "5:1/1/2" }, dao.ExamsReport3(1, 2025).Select(Row));
             Assert.Equal(new[] { "9:0/0/0", "5:1/2/2", "3:2/2/1" }, dao.ExamsReport4(From, To).Select(Row));
         }
 
