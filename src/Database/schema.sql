@@ -69,7 +69,8 @@ SELECT * FROM vwExamineeExam;
 CREATE VIEW vwExamExport AS
 SELECT e.Id, e.ProtocolNumber, e.ProtocolDate, e.UpdateTimestamp,
     (SELECT group_concat(c.Name || ',', '') FROM (SELECT DISTINCT t.Name FROM ExamineeExamSet ee JOIN TypeExamSet t ON t.Id = ee.TypeExam_Id
-        WHERE ee.Exam_Id = e.Id AND ee.IsActive = 1 AND t.Groupp = '1') c) AS Categories
+        WHERE (ee.Exam_Id = e.Id OR (ee.InstitutionExam_Id = e.Institution_Id AND ee.Institution_Guid = e.Institution_Guid))
+        AND ee.IsActive = 1 AND t.Groupp = '1') c) AS Categories
 FROM ExamSet e;
 
 CREATE VIEW vwEducationalInstitution AS

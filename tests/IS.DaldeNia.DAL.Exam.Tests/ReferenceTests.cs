@@ -56,6 +56,7 @@ namespace IS.DaldeNia.DAL.Exam.Tests
             var dao = new ExamExportViewDAO(UnitOfWork);
             Scalar("INSERT INTO ExamineeExamSet (Exam_Id, TypeExam_Id, IsActive) VALUES (2, 2, 1), (2, 1, 1), (2, 5, 1)");
             Assert.Equal("B (Эксплуатация машин),AI,", dao.GetAll().Single(x => x.Id == 2).Categories);
+            Assert.Equal("AI,", dao.GetAll().Single(x => x.Id == 6).Categories);
             long last = dao.GetAll().Max(x => x.UpdateTimestamp);
             Assert.Empty(dao.GetCurrent(last));
 
