@@ -42,6 +42,8 @@ namespace SqlServerStandIn
             });
             sql = Regex.Replace(sql, @"convert\s*\(\s*nvarchar\s*\(\s*MAX\s*\)\s*,\s*([^,()]+?)\s*,\s*104\s*\)", "strftime('%d.%m.%Y', $1)", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bISNULL\s*\(", "IFNULL(", RegexOptions.IgnoreCase);
+            // The provider writes LINQ's DateTime.Now as SQLite's 'now', which is UTC; SQL Server's clock is local time.
+            sql = Regex.Replace(sql, @"(STRFTIME\s*\(\s*'[^']*'\s*,\s*'now')\s*\)", "$1, 'localtime')", RegexOptions.IgnoreCase);
             sql = ReplaceCalls(sql, "Month", args => "CAST(strftime('%m', " + args[0] + ") AS INTEGER)");
             sql = ReplaceCalls(sql, "Year", args => "CAST(strftime('%Y', " + args[0] + ") AS INTEGER)");
             // The library's SQL adds no numbers: where a + stands beside a text literal, its +s join text.
