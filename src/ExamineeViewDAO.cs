@@ -147,7 +147,7 @@ namespace IS.DaldeNia.DAL.Exam
 	                JOIN ExamSet exam on examineeexam.Exam_Id=exam.Id or examineeexam.InstitutionExam_Id = exam.Institution_Id and examineeexam.Institution_Guid = exam.Institution_Guid
 	                Join ExamineeSet examinee on (examinee.Id = examineeexam.Examinee_Id) or 
 								 (examinee.Institution_Id = examineeexam.InstitutionExaminee_Id and examinee.Institution_Guid = examineeexam.Institution_Guid)
-                    where exam.IsActive=1 AND examinee.Id={0} OR examinee.Institution_Id={1}", idExaminee, idInstitutionExaminee).ToList();
+                    where exam.IsActive=1 AND (examinee.Id={0} OR examinee.Institution_Id={1})", idExaminee, idInstitutionExaminee).ToList();
             // The filter keeps only lines that name at least one exam type with a result. Each
             // kept line ends with a newline.
             string s = "";

@@ -86,6 +86,8 @@ namespace IS.DaldeNia.DAL.Exam.Tests
             Assert.Equal("Протокол №350051202500001 от 10.03.2025, B(ЭМ) - не сдан\n", dao.GetHistory(2, null));
             Assert.Equal("Протокол №И-1 от 01.08.2025, AI - не сдан\n", dao.GetHistory(null, 701));
             Assert.Null(dao.GetHistory(5, null));
+            Scalar("UPDATE ExamSet SET IsActive = 0 WHERE Id = 6");
+            Assert.Null(dao.GetHistory(null, 701));
         }
     }
 }
