@@ -55,7 +55,7 @@ namespace IS.DaldeNia.DAL.Exam
                 startDate, endDate, protocolNumber,
                 examineeFIO, null, null);
 
-            queryString += search + " ORDER BY " + sort;
+            queryString += search + " ORDER BY " + (string.IsNullOrWhiteSpace(sort) ? orderBy : sort);
 
             return _unitOfWork.ExecuteQueryWithoutBuildQuery<ExamRegisterData>(queryString).ToList();
         }

@@ -32,6 +32,7 @@ namespace IS.DaldeNia.DAL.Exam.Tests
             Assert.Equal("О'Нил Анна", dao.GetWithPaging(null, "О'Нил", null, null, null, null, null, null, " AND Result = 'сдан'", out count).Single().ExamineeFIO);
             Assert.Equal(1, count);
             Assert.Equal(new[] { "Практика", "AI" }, dao.GetRegisterForPrint(1, null, null, null, "3500512025", "TypeExamName DESC", " AND Result = 'сдан'").Select(x => x.TypeExamName));
+            Assert.Equal(new long[] { 5, 1, 1, 1 }, dao.GetRegisterForPrint(1, null, null, null, null, null, null).Select(x => x.ExamId));
         }
 
         [Fact]
