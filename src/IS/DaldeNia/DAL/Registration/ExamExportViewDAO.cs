@@ -61,10 +61,11 @@ namespace IS.DaldeNia.DAL.Registration
                 String cat = "";
                 if (item.Categories != null)
                 {
-                    // Each code is matched together with its trailing comma, so a code that ends
-                    // the source text with no comma is not found. This check also matches inside
-                    // "AIII," and "AIV,", but the result is the same because each check only
-                    // appends its own code once.
+                    // Each code is matched together with its trailing comma, so one is added
+                    // after the code that ends the source text.
+                    item.Categories += ",";
+                    // This check also matches inside "AIII," and "AIV,", but the result is the
+                    // same because each check only appends its own code once.
                     if (item.Categories.IndexOf("AI,") != -1)
                     {
                         cat += "AI, ";
