@@ -75,9 +75,10 @@ namespace IS.DaldeNia.DAL.Exam
 
         public Examinee GetByInstitutionIdWithDocs(long id, Guid institutionGuid)
         {
-            // If nothing matches, examinee is null and the next line throws.
+            // If nothing matches, the result is null.
             var examinee = DbSetView.SingleOrDefault(x => x.Institution_Id == id && x.Institution_Guid == institutionGuid);
-            examinee.EducationDocuments = new ExamineeEducationDocumentDAO(_unitOfWork).Get(examinee.Id, examinee.Institution_Id, examinee.Institution_Guid);
+            if (examinee != null)
+                examinee.EducationDocuments = new ExamineeEducationDocumentDAO(_unitOfWork).Get(examinee.Id, examinee.Institution_Id, examinee.Institution_Guid);
             return examinee;
         }
 
