@@ -39,6 +39,7 @@ namespace IS.DaldeNia.DAL.Exam.Tests
             Assert.Equal(2, dao.GetByFIOAndBDInExamClient("Кузнецов", "Иван", "Ильич", new DateTime(1985, 2, 3, 15, 30, 0), 1).Id);
             Assert.Null(dao.GetByFIOAndBDInExamClient("Кузнецов", "Иван", "Ильич", new DateTime(1985, 2, 4), 1));
             Assert.False(dao.CheckNoExamineeExam(4));
+            Scalar("UPDATE ExamineeExamSet SET Institution_Id = 701 WHERE Id = 5");
             Assert.True(dao.CheckNoExamineeExam(5));
             Assert.Throws<ApplicationException>(() => dao.Delete(1));
 

@@ -31,6 +31,7 @@ namespace IS.DaldeNia.DAL.Exam.Tests
             Assert.Throws<Exception>(() => dao.GetAll(new BaseQueryParam()));
             dao.Deactivate(new ExamineeEducationDocument { Id = 1 });
             Assert.Empty(dao.Get(1, null, null));
+            Scalar("INSERT INTO ExamineeEducationDocumentSet VALUES (9, 3, NULL, NULL, 1, 1)");
             Assert.Equal(new long[] { 1, 2, 4 }, new ExamineeEducationDocumentWebDAO(UnitOfWork).GetByExam(1, null, null).Select(x => x.Id).OrderBy(x => x));
         }
 
