@@ -36,11 +36,11 @@ namespace IS.DaldeNia.DAL.Exam
             return DbSetView.Where(x => x.Exam_Id == examId && x.Examinee_Id == examinee_Id).ToList();
         }
 
-        public List<ExamineeExam> GetByInstitution(long? institutionExam_Id, long? institutionExamaminee_Id, Guid? InstitutionGuid)
+        public List<ExamineeExam> GetByInstitution(long? institutionExam_Id, long? institutionExaminee_Id, Guid? InstitutionGuid)
         {
             return DbSetView.Where(
                     x => x.InstitutionExam_Id == institutionExam_Id
-                         && x.InstitutionExaminee_Id == institutionExamaminee_Id
+                         && x.InstitutionExaminee_Id == institutionExaminee_Id
                          && x.Institution_Guid == InstitutionGuid).ToList();
         }
 
@@ -53,10 +53,10 @@ namespace IS.DaldeNia.DAL.Exam
 
         public void DeactivateByExamineePassword(string pass)
         {
-            var exer = DbSetView.Where(x => x.ExamineePassword == pass).ToList();
-            foreach (var t in exer)
+            var examineeExams = DbSetView.Where(x => x.ExamineePassword == pass).ToList();
+            foreach (var examineeExam in examineeExams)
             {
-                t.IsActive = false;
+                examineeExam.IsActive = false;
             }
         }
     }
