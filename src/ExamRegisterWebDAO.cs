@@ -71,8 +71,7 @@ namespace IS.DaldeNia.DAL.Exam
 
         private string GetQueryWithPaging(string s, int start, int limit, string sort)
         {
-            string query = String.Format(@"select * from (select row_number() over(order by " + sort + ", ExamId) as _pagenumber, t.* from ({0}) t) q where _pagenumber between {1} and {2} order by " + sort, s, start + 1, start + limit, sort);
-            return query;
+            return String.Format(@"select * from (select row_number() over(order by " + sort + ", ExamId) as _pagenumber, t.* from ({0}) t) q where _pagenumber between {1} and {2} order by " + sort, s, start + 1, start + limit, sort);
         }
     }
 }

@@ -15,9 +15,7 @@ namespace IS.DaldeNia.DAL.Exam
         {
             // The inner joins drop users whose role or exam body row is missing; only active users
             // are returned.
-            List<Exam_UserView> returnlist = _unitOfWork.ExecuteQuery<Exam_UserView>(@"SELECT u.Id, Post, u.Name, Surname, Lastname, Role_Id, u.ExamClient_Id, u.IsActive, u.Login, u.Password, r.Name as RoleName, c.FullName as ExamClientFullName FROM Exam_UserSet u JOIN Exam_RoleSet r on r.Id = u.Role_Id JOIN Exam_ExamClientSet c on c.Id = u.ExamClient_Id Where u.IsActive=1").ToList();
-            
-            return returnlist;
+            return _unitOfWork.ExecuteQuery<Exam_UserView>(@"SELECT u.Id, Post, u.Name, Surname, Lastname, Role_Id, u.ExamClient_Id, u.IsActive, u.Login, u.Password, r.Name as RoleName, c.FullName as ExamClientFullName FROM Exam_UserSet u JOIN Exam_RoleSet r on r.Id = u.Role_Id JOIN Exam_ExamClientSet c on c.Id = u.ExamClient_Id Where u.IsActive=1").ToList();
         }
         
         public List<Exam_UserView> Get(List<Exam_ExamClient> list)

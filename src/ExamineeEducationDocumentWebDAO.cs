@@ -29,11 +29,10 @@ namespace IS.DaldeNia.DAL.Exam
                             .Select(h=>h.e))
                         .GroupBy(x=>x.Id);
                 
-                var documents =
+                return
                     _unitOfWork.DbSet<ExamineeEducationDocument>()
                     .Join(examinees, ed => ed.Examinee_Id, ee => (long?)ee.Key,
                         (ed, ee) => ed).ToList();
-                return documents;
         }
 
        

@@ -101,7 +101,7 @@ namespace IS.DaldeNia.DAL.Exam
 
         public override List<ExamineeView> GetAll()
         {
-            return _unitOfWork.ExecuteQuery<ExamineeView>("SELECT * FROM vwExaminee WHERE IsActive=1").OrderBy(x => x.Number).ToList(); ;
+            return _unitOfWork.ExecuteQuery<ExamineeView>("SELECT * FROM vwExaminee WHERE IsActive=1").OrderBy(x => x.Number).ToList();
         }
 
         /// <summary>
