@@ -53,20 +53,20 @@ namespace IS.DaldeNia.DAL.Exam
             long roleId = _unitOfWork.ExecuteQuery<long>(@"SELECT MAX(Id) FROM Exam_RoleSet WHERE Name = {0} and ExamClient_Id = {1}",
                                       EXAM_ROLE_CHIEF, examClient_id).FirstOrDefault();
 
-            // The role gets permissions 1, 2, 3, 4, 6 and 9; if the lookup above found no row,
+            // The role gets the permissions below; if the lookup above found no row,
             // roleId is 0 and these rows point at role 0.
             _unitOfWork.ExecuteCommand(@"INSERT INTO Exam_RolePermissionSet(Role_Id, Permission_Id) VALUES({0}, {1})",
-                                        roleId, 1);
+                                        roleId, Exam_PermissionConsts.EditProtocols);
             _unitOfWork.ExecuteCommand(@"INSERT INTO Exam_RolePermissionSet(Role_Id, Permission_Id) VALUES({0}, {1})",
-                                        roleId, 2);
+                                        roleId, Exam_PermissionConsts.EditStudents);
             _unitOfWork.ExecuteCommand(@"INSERT INTO Exam_RolePermissionSet(Role_Id, Permission_Id) VALUES({0}, {1})",
-                                        roleId, 3);
+                                        roleId, Exam_PermissionConsts.EditGroups);
             _unitOfWork.ExecuteCommand(@"INSERT INTO Exam_RolePermissionSet(Role_Id, Permission_Id) VALUES({0}, {1})",
-                                        roleId, 4);
+                                        roleId, Exam_PermissionConsts.EditResults);
             _unitOfWork.ExecuteCommand(@"INSERT INTO Exam_RolePermissionSet(Role_Id, Permission_Id) VALUES({0}, {1})",
-                                            roleId, 6);
+                                            roleId, Exam_PermissionConsts.DeleteWithResults);
             _unitOfWork.ExecuteCommand(@"INSERT INTO Exam_RolePermissionSet(Role_Id, Permission_Id) VALUES({0}, {1})",
-                                roleId, 9);
+                                roleId, Exam_PermissionConsts.AccessToForeignExams);
 
 
             // для банка данных в обязательном порядке
